@@ -1,7 +1,5 @@
-using System;
 using System.Collections;
 using Core.Utils;
-using DG.Tweening;
 using UnityEngine;
 
 public class CarGenerator : MonoBehaviour

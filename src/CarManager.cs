@@ -1,6 +1,5 @@
 using System.Collections;
 using BELROREN;
-using DG.Tweening;
 using UnityEngine;
 
 public class CarManager : MonoBehaviour

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Core.Services.Purchases;
-using BELROREN.PSA;
 using UnityEngine;
-using UnityEngine.Analytics;
 using UnityEngine.UI;
 
 public class ResultScreen : MonoBehaviour

@@ -1,15 +1,10 @@
-using BELROREN.PSA;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
 
 using Core.Utils;
 using Core.Ads;
-using Core.Analytics;
-using Core.Services.Economy;
 
-using Core.Ab;
-using Core.Ab.Utils;
 
 public class StartScreen : BaseBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BELROREN.PSA;
 
 /// <summary>
 /// Paged tutorial with nSteps pages; play is frozen through timeScale until it is closed.
