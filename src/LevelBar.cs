@@ -37,10 +37,7 @@ public class LevelBar : MonoBehaviour
         GameEvents.CarScored -= GameEvents_CarScored;
     }
 
-    /// <summary>
-    /// Named OnEnabled rather than OnEnable, so Unity never calls it on its own.
-    /// </summary>
-    private void OnEnabled()
+    private void OnEnable()
     {
         SetLeveltext();
         GameEvents_CarScored(0, null);
