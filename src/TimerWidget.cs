@@ -62,9 +62,9 @@ public class TimerWidget : MonoBehaviour
     public void Reset()
     {
         if (m_countDown)
-            m_timer = 0;
-        else
             m_timer = m_time;
+        else
+            m_timer = 0;
     }
 
     /// <summary>
