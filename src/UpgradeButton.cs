@@ -63,8 +63,8 @@ public class UpgradeButton : BaseBehaviour
         {
             m_level.text = "Level " + level;
         }
-		// Strictly less than, so a balance exactly equal to the cost keeps the button disabled.
-		m_button.interactable = m_upgradeCost < BELROREN.Bank.Instance.Money;
+		// A balance exactly equal to the cost is enough, as in Bank.Purchase.
+		m_button.interactable = m_upgradeCost <= BELROREN.Bank.Instance.Money;
         if(m_ftueHand != null)
         {
             m_ftueHand.SetActive(false);
