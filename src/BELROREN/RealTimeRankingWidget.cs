@@ -119,7 +119,7 @@ public class RealTimeRankingWidget : MonoBehaviour {
                     m_extraElement.SetActive(true);
                     m_rankingExtraName.text = localPlayerInfo.Name;
                     m_rankingExtraPoints.text = localPlayerInfo.Points + m_pointsSuffix;
-                    m_extraRank.text = localRank + "-";
+                    m_extraRank.text = (localRank + 1) + "-";
                 }
             }
         }
