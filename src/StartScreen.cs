@@ -85,7 +85,7 @@ public class StartScreen : BaseBehaviour
             }
         }
         else
-            GetComponent<UIAnimator>().PlayAnimation(ANIM_FROMGAME, () => {
+            GetComponent<UIAnimator>().PlayAnimation(ANIM_INTRO, () => {
                 m_tapToCrashText.SetActive(true);
                 m_tapToCrashButton.interactable = true;
             });
