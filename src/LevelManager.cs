@@ -94,7 +94,7 @@ public class LevelManager : MonoBehaviour
     private void XPManager_LevelUp(int obj)
     {
         m_world = XPManager.Instance.Level;
-        ResetInternal();
+        UpgradeWorld();
     }
 
 }
