@@ -32,12 +32,27 @@ public static class Haptic
         set { s_enabled = value; }
     }
 
+    /// <summary>
+    /// Fires the feedback for the type, made on first use, only when haptics are supported and
+    /// enabled.
+    /// </summary>
     public static void Trigger(Type type)
     {
+        SupportCheck();
+        if (Enabled)
+        {
+            HapticFeedback feedback;
+            if (!s_haptics.TryGetValue(type, out feedback))
+            {
+                feedback = new HapticFeedback((int)type);
+                s_haptics.Add(type, feedback);
+            }
+            feedback.Trigger();
+        }
     }
 
     /// <summary>
-    /// This always returns false, so s_supported stays false and Enabled always reads false.
+    /// There is no haptic device without the native plug-in, so this answers false.
     /// </summary>
     public static bool DeviceSupportsHaptic()
     {
