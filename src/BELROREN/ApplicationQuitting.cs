@@ -5,11 +5,16 @@ namespace BELROREN
     /// <summary>
     /// Just a simple Quit Class
     /// </summary>
-    public class ApplicationQuitting
+    public class ApplicationQuitting : MonoBehaviour
     {
         /// <summary>
-        /// Defaults to false. Nothing in this class sets it.
+        /// Defaults to false; set when the application quits.
         /// </summary>
         public bool quitting;
+
+        private void OnApplicationQuit()
+        {
+            quitting = true;
+        }
     }
 }
