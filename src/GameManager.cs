@@ -29,6 +29,8 @@ public class GameManager : MonoBehaviour
     private ScoreEffect m_scoreModel;
     [SerializeField]
     private MapLoader m_mapLoader;
+    [SerializeField]
+    private TutorialScreen m_tutorialScreen;
 
     private void Awake()
     {
@@ -57,7 +59,8 @@ public class GameManager : MonoBehaviour
     }
 
     public void ActivateTutorial()
-    { 
+    {
+        m_tutorialScreen.gameObject.SetActive(true);
     }
 
     public void WorldCompleted()
