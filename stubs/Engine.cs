@@ -387,6 +387,23 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// As the engine's serialization does, a script's serialized arrays start empty, not null.
+        /// </summary>
+        internal static void InitSerialized(Component component)
+        {
+            for (Type t = component.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (field.FieldType.IsArray && field.GetValue(component) == null && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
+                    {
+                        field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+                    }
+                }
+            }
+        }
+
         internal static object Remap(object value, Dictionary<Object, Object> map)
         {
             Object obj = value as Object;

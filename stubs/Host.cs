@@ -106,14 +106,20 @@ namespace StandIn
         }
 
         /// <summary>
-        /// The live components of a type, in the order they were made.
+        /// The live components of a type in the scenes (prefabs left out), in the order they were
+        /// made.
         /// </summary>
         public static List<T> Components<T>()
         {
             List<T> found = new List<T>();
             foreach (Component component in Engine.s_components)
             {
-                if (component is T && component)
+                Transform root = component.transform;
+                while (root.parent != null)
+                {
+                    root = root.parent;
+                }
+                if (component is T && component && root.gameObject != s_assets)
                 {
                     found.Add((T)(object)component);
                 }

@@ -184,6 +184,7 @@ namespace UnityEngine
             }
             Component component = (Component)Activator.CreateInstance(type);
             Engine.Attach(this, component);
+            Engine.InitSerialized(component);
             if (!Engine.s_building)
             {
                 Engine.Wake(component);
