@@ -170,7 +170,6 @@ namespace UnityEngine
         public const float Deg2Rad = MathF.PI / 180f;
 
         public static int Min(int a, int b) { return Math.Min(a, b); }
-        public static float Min(float a, float b) { return Math.Min(a, b); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Floor(float f) { return MathF.Floor(f); }
         public static float Sign(float f) { return f >= 0 ? 1 : -1; }
@@ -258,8 +257,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         private int m_mask;
-
-        public int value { get { return m_mask; } }
 
         public static implicit operator int(LayerMask mask) { return mask.m_mask; }
 

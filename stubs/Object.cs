@@ -413,11 +413,6 @@ namespace UnityEngine
             }
         }
 
-        public void SetParent(Transform newParent)
-        {
-            SetParent(newParent, true);
-        }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             bool wasActive = gameObject.activeInHierarchy;

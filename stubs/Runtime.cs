@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space
+        S
     }
 
     public static class Input
@@ -129,7 +129,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        private const float FIELD_OF_VIEW = 60;
 
         /// <summary>
         /// The first enabled camera tagged MainCamera.
@@ -156,7 +156,7 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float height = MathF.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f) * local.z;
+            float height = MathF.Tan(FIELD_OF_VIEW * Mathf.Deg2Rad * 0.5f) * local.z;
             float aspect = (float)Screen.width / Screen.height;
             return new Vector3(0.5f + local.x / (height * aspect) * 0.5f, 0.5f + local.y / height * 0.5f, local.z);
         }
@@ -203,18 +203,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// No particles are simulated.
+    /// </summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
