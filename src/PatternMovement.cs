@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// One movement of a Pattern: a straight line from start to end, or a spline through its points,
+/// One movement of a Pattern: a straight line from start to end, or a spline over its points,
 /// over Duration seconds (shortened by the speed multiplier). Positions are in world space.
 /// </summary>
 public class PatternMovement : MonoBehaviour
