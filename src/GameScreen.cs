@@ -61,6 +61,7 @@ public class GameScreen : MonoBehaviour
 
     private void GameEvents_CarLaunched()
     {
+        m_tapToFinish.SetActive(true);
     }
 
     System.Collections.IEnumerator AccidentTimeOut()

@@ -124,6 +124,15 @@ public class GameTests : HostTest
         Assert.True(Shown("StartScreen"));
         Assert.True(CanTap("TapToCrashButton"));
         Assert.Equal(new Vector3(0, 0, 120), Host.Components<PlayerCar>().Single().transform.position);
+
+        // The second run can be finished with tap to finish, as the first one can.
+        long money = Bank.Instance.Money;
+        Tap("TapToCrashButton");
+        Host.Run(1);
+        Tap("TapToFinishButton");
+        Host.Run(3);
+        Assert.True(Shown("StartScreen"));
+        Assert.True(Bank.Instance.Money > money);
     }
 
     [Fact]
