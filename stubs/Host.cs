@@ -44,9 +44,9 @@ namespace StandIn
             return prefab;
         }
 
-        public static void Frame(float seconds = FRAME)
+        public static void Frame()
         {
-            Engine.Frame(seconds);
+            Engine.Frame(FRAME);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace StandIn
             SceneManager.s_loaded.Clear();
             SceneManager.s_active = null;
             Resources.s_assets.Clear();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.s_values.Clear();
             Input.s_keysUp.Clear();
             Time.timeScale = 1;
             Time.time = 0;

@@ -263,7 +263,6 @@ namespace UnityEngine
         public string tag
         {
             get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
         }
 
         public bool CompareTag(string value) { return m_gameObject.CompareTag(value); }

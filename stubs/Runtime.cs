@@ -102,11 +102,6 @@ namespace UnityEngine
         {
             s_values[key] = value;
         }
-
-        public static void DeleteAll()
-        {
-            s_values.Clear();
-        }
     }
 
     public static class Resources

@@ -118,7 +118,7 @@ public class FrameworkTests : HostTest
         Assert.Equal("Me", Text("ExtraName"));
 
         Ranking.RankedPlayers.Reverse();
-        Ranking.SendRankingChangedEvent();
+        Ranking.RankingChanged();
         Assert.False(Shown("Extra"));
         Assert.Equal("10pts", Text("Points1"));
     }

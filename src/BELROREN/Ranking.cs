@@ -10,13 +10,6 @@ namespace BELROREN
         public static List<RankedPlayer> RankedPlayers = new List<RankedPlayer>();
 
         public static System.Action RankingChanged;
-        public static void SendRankingChangedEvent()
-        {
-            if (RankingChanged != null)
-            {
-                RankingChanged();
-            }
-        }
     }
 
     public class RankedPlayer
