@@ -436,7 +436,7 @@ public class Car : BaseBehaviour
                 {
                     OnCrashActions(carScript, coll);
                 }
-                else if (playerCar.Launched)
+                else if (playerCar != null && playerCar.Launched)
                 {
                     OnCrashActions(carScript, coll);
                     if (GameManager.GameRunning)

@@ -383,9 +383,10 @@ public class GameTests : HostTest
     }
 
     [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void Traffic_BrakesBehindAStoppedCarOnlyOnceAnAccidentIsNoticed(bool noticed)
+    [InlineData(false, true)]
+    [InlineData(true, true)]
+    [InlineData(false, false)]
+    public void Traffic_BrakesBehindAStoppedCarOnceAnAccidentIsNoticedElseCrashesOnTheSameSide(bool noticed, bool sameSide)
     {
         Boot();
         Host.Frame();
@@ -394,12 +395,17 @@ public class GameTests : HostTest
         stopped.Halt();
         Host.Run(0.6f);
         Car behind = Traffic(-40);
+        behind.SetSide(!sameSide);
+        int crashes = 0;
+        GameEvents.CarCrashed += () => crashes++;
         if (noticed)
         {
             CarManager.Instance.ForceAwareAccident();
         }
         Host.Run(3);
         Assert.Equal(noticed, behind.Rigidbody.velocity == Vector3.zero && behind.transform.position.x < -6);
+        Assert.Equal(!noticed, crashes > 0);
+        Assert.Equal(!noticed && sameSide, Get<bool>(behind, "m_crashed"));
     }
 
     [Fact]
