@@ -277,13 +277,14 @@ public class Car : BaseBehaviour
 		SoundManager.PlayEffect(SoundList.Instance.CarStart);
 		this.m_rigidBody.drag = 0f;
 
-        // Running MoveAgain or Accelerate on a halted car puts back the position saved before the
-        // halt, which undoes the tip-over from StopSlowly.
-        this.m_haltCancelled = true;
-        if (!m_moving)
+        // Running MoveAgain or Accelerate on a car whose halt has ended puts back the position saved
+        // at the stop, which undoes the tip-over from StopSlowly; during the slowdown it only
+        // cancels the halt.
+        if (!m_moving && m_haltCancelled)
         {
             transform.position = m_beforeHaltPosition;
         }
+        this.m_haltCancelled = true;
         transform.rotation = m_beforeHaltRotation;
         m_rigidBody.angularVelocity = Vector3.zero;
 		m_moving = true;
@@ -335,17 +336,17 @@ public class Car : BaseBehaviour
         // the boost particles.
         if (!m_accelerated)
         {
-            m_haltCancelled = true;
             m_tapInProgress = false;
             if (!silent)
             {
                 SoundManager.PlayEffect(SoundList.Instance.Accelerate);
             }
             
-            if (!m_moving)
+            if (!m_moving && m_haltCancelled)
             {
                 transform.position = m_beforeHaltPosition;
             }
+            m_haltCancelled = true;
             transform.rotation = m_beforeHaltRotation;
             m_rigidBody.angularVelocity = Vector3.zero;
             m_moving = true;
@@ -367,6 +368,7 @@ public class Car : BaseBehaviour
         // Halt only sets these flags; the slowdown itself runs over about 0.5 s in StopSlowly.
         m_hornDelay = PLAYER_STOP_HORN_DELAY;
         m_moving = false;
+        m_haltCancelled = false;
         StartCoroutine(StopSlowly());
     }
 
@@ -379,6 +381,10 @@ public class Car : BaseBehaviour
         SoundManager.PlayEffect(SoundList.Instance.Skid);
         while (timer < time)
         {
+            if (m_haltCancelled)
+            {
+                yield break;
+            }
             timer += Time.deltaTime;
             float t = timer / time;
             // The speed falls linearly over 0.5 s: a car at 20 m/s is near 10 m/s after 0.25 s.

@@ -409,6 +409,22 @@ public class GameTests : HostTest
     }
 
     [Fact]
+    public void Traffic_AcceleratingDuringTheHaltSlowdownDrivesOnFromWhereItIs()
+    {
+        Boot();
+        Host.Frame();
+        Car car = Traffic(0);
+        Host.Frame();
+        car.Halt();
+        Host.Run(0.2f);
+        car.Accelerate();
+        Host.Run(1);
+        Assert.Equal(-100, car.transform.position.z, 3);
+        Assert.True(car.Rigidbody.velocity.magnitude > 20);
+        Assert.False(car.Rigidbody.useGravity, "not stopped and tipped over");
+    }
+
+    [Fact]
     public void Cash_IsTheBaseTimesTheCarMultiplierAndCostsGrowPerType()
     {
         PlayerPrefs.SetInt("car_upgrade", 3);
