@@ -148,6 +148,8 @@ public class ScoreWidget : MonoBehaviour {
         if (m_useUpdatedRecords)
         {
             ScoreManager.Instance.UpdateScores();
+            bestScore = ScoreManager.Instance.BestScore;
+            sessionBestScore = ScoreManager.Instance.BestSessionScore;
         }
 		SetScore (score);
 

@@ -67,6 +67,12 @@ public class FrameworkTests : HostTest
         scores.UpdateScores();
         Assert.Equal(30, scores.GetBestScore());
         Assert.Equal(150, scores.GetBestScore("Detaulf"));
+
+        Host.SetField(widget, "m_useUpdatedRecords", true);
+        scores.AddScore(50);
+        go.SetActive(false);
+        go.SetActive(true);
+        Assert.Equal("50", Text("BestScore"));
     }
 
     private static RankingCell CellModel()
