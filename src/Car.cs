@@ -222,7 +222,6 @@ public class Car : BaseBehaviour
                                 // Scales the front car's speed by the hit distance over 14 m, so
                                 // the car goes slower the closer it is: at 7 m the ratio is 0.5.
                                 m_rigidBody.velocity = frontCar.m_rigidBody.velocity * m_frontCarDistanceNormalized;
-                                m_accelerated = false;
                                 m_fastEmmisor.Stop();
                                 if (m_accelerated)
                                 {
@@ -230,6 +229,7 @@ public class Car : BaseBehaviour
 
                                     SoundManager.PlayEffect(SoundList.Instance.Skid);
                                 }
+                                m_accelerated = false;
                                 // The new cap matches the front car's, so this car will not speed
                                 // up past it again.
                                 m_maxSpeed = frontCar.m_maxSpeed;
@@ -480,10 +480,10 @@ public class Car : BaseBehaviour
 		{
             other.m_crashed = true;
             other.m_rigidBody.constraints = RigidbodyConstraints.None;
-           	other.m_collider.gameObject.layer = this.gameObject.layer = 9;
+           	other.m_collider.gameObject.layer = other.gameObject.layer = 9;
 		    other.m_collider.enabled = false;
             other.m_collider.enabled = true; 
-            if (m_fastEmmisor != null)
+            if (other.m_fastEmmisor != null)
             {
                 other.m_fastEmmisor.Stop();
             }
