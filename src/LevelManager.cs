@@ -34,6 +34,13 @@ public class LevelManager : MonoBehaviour
         XPManager.LevelUp += XPManager_LevelUp;
     }
 
+    void OnDestroy()
+    {
+        GameEvents.RestartGame -= HandleRestart;
+        GameEvents.CarGenerated -= HandleCarGenerated;
+        XPManager.LevelUp -= XPManager_LevelUp;
+    }
+
 
 
     // Use this for initialization

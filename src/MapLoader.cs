@@ -17,6 +17,11 @@ public class MapLoader : MonoBehaviour
         m_first = PlayerPrefsExtension.GetBool("FirstMap", true);
     }
 
+    private void OnDestroy()
+    {
+        GameEvents.LevelLoaded -= GameEvents_LevelLoaded;
+    }
+
     private void GameEvents_LevelLoaded(Level newLevel)
     {
         // Offsets the new level so its initial bound sits on the previous level's final bound. The

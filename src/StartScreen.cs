@@ -25,14 +25,22 @@ public class StartScreen : BaseBehaviour
     bool m_unlocked = false;
 
     /// <summary>
-    /// Subscribed in Awake and never removed, so the handlers stay attached for this object's
-    /// lifetime.
+    /// Subscribed in Awake and removed in OnDestroy, so the handlers stay attached for this
+    /// object's lifetime.
     /// </summary>
     void Awake(){
         GameEvents.CarReadyTolaunch += GameEvents_CarReadyTolaunch;
         GameEvents.RestartGame += GameEvents_RestartGame;	
 
         BELROREN.XPManager.LevelUp += XPManager_LevelUp;
+    }
+
+    protected override void OnDestroy(){
+        base.OnDestroy();
+        GameEvents.CarReadyTolaunch -= GameEvents_CarReadyTolaunch;
+        GameEvents.RestartGame -= GameEvents_RestartGame;
+
+        BELROREN.XPManager.LevelUp -= XPManager_LevelUp;
     }
 
     protected override void Start(){
