@@ -45,6 +45,14 @@ public class CarManager : MonoBehaviour
         GameEvents.RestartGame += GameEvents_GameRestarted;
 	}
 
+	private void OnDestroy()
+	{
+		GameEvents.LevelLoaded -= HandleLevelLoaded;
+		GameEvents.NewCameraPosition -= HandleNewCameraPosition;
+        GameEvents.CarCrashed -= GameEvents_CarCrashed;
+        GameEvents.RestartGame -= GameEvents_GameRestarted;
+	}
+
     public PlayerCar GetPlayerCar()
     {
         // The upgrade level starts at 1; levels past the last model reuse the last model.

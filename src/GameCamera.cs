@@ -33,6 +33,11 @@ public class GameCamera : MonoBehaviour
         GameEvents.NewCameraPosition += GameEvents_NewCameraPosition;
     }
 
+    private void OnDestroy()
+    {
+        GameEvents.NewCameraPosition -= GameEvents_NewCameraPosition;
+    }
+
     private void GameEvents_NewCameraPosition(Transform other)
     {
         // The first position snaps the camera into place; later ones move it smoothly.
