@@ -57,14 +57,14 @@ public class PlayerCar : BaseBehaviour
         base.Awake();
         m_body = GetComponent<Rigidbody>();
         GameEvents.Explode += GameEvents_Explode;
-        GameEvents.RestartGame += GameEvents_CameraTransitionFinished;
+        GameEvents.RestartGame += GameEvents_RestartGame;
     }
 
     protected override void OnDestroy()
     {
         base.OnDestroy();
         GameEvents.Explode -= GameEvents_Explode;
-        GameEvents.RestartGame -= GameEvents_CameraTransitionFinished;
+        GameEvents.RestartGame -= GameEvents_RestartGame;
     }
 
     private void GameEvents_Explode()
@@ -182,7 +182,7 @@ public class PlayerCar : BaseBehaviour
         }
     }
 
-    private void GameEvents_CameraTransitionFinished()
+    private void GameEvents_RestartGame()
     {
         // The car is removed on restart only if it was launched; a car still waiting at the start
         // survives.

@@ -50,7 +50,7 @@ public class ScoreManager : MonoBehaviour
     }
 
     public static System.Action PlacementChanged;
-    public static void SendPlacementChangedChangedEvent()
+    public static void SendPlacementChangedEvent()
     {
         if (PlacementChanged != null)
         {
@@ -94,7 +94,7 @@ public class ScoreManager : MonoBehaviour
             m_scorePlacement = newPlacement;
             InternalInit();
 
-            SendPlacementChangedChangedEvent();
+            SendPlacementChangedEvent();
         }
     }
 

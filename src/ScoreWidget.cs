@@ -48,7 +48,7 @@ public class ScoreWidget : MonoBehaviour {
             ScoreManager.ScoreChanged += ScoreManager_ScoreChanged;
         }
 
-        ScoreManager.PlacementChanged += ScoreManager_SendPlacementChangedChangedEvent;
+        ScoreManager.PlacementChanged += ScoreManager_PlacementChanged;
 
 		InternalInit();
 
@@ -84,7 +84,7 @@ public class ScoreWidget : MonoBehaviour {
             ScoreManager.ScoreChanged -= ScoreManager_ScoreChanged;
         }
 
-        ScoreManager.PlacementChanged -= ScoreManager_SendPlacementChangedChangedEvent;
+        ScoreManager.PlacementChanged -= ScoreManager_PlacementChanged;
     }
 
     private void StartAsGameScreen()
@@ -162,7 +162,7 @@ public class ScoreWidget : MonoBehaviour {
         }
     }
 
-    void ScoreManager_SendPlacementChangedChangedEvent()
+    void ScoreManager_PlacementChanged()
     {
 		InternalInit();
     }
