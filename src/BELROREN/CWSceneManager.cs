@@ -16,16 +16,16 @@ namespace BELROREN
         /// <summary>
         /// Loads a scene by its name
         /// </summary>
-        /// <param name="m_name">Name of the scene to load</param>
+        /// <param name="sceneName">Name of the scene to load</param>
         /// <param name="mode">Additive/single scene loading</param>
         /// <returns>True if scene was loaded, false otherwise</returns>
-        public static bool LoadSceneByName(string m_name, LoadSceneMode mode = LoadSceneMode.Single)
+        public static bool LoadSceneByName(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             // CanStreamedLevelBeLoaded only accepts scenes included in the build, so unknown names
             // return false instead of failing inside LoadScene.
-            if (IsSceneValid(m_name))
+            if (IsSceneValid(sceneName))
             {
-                SceneManager.LoadScene(m_name, mode);
+                SceneManager.LoadScene(sceneName, mode);
                 return true;
             }
             return false;
@@ -34,28 +34,28 @@ namespace BELROREN
         /// <summary>
         /// Checks if a scene is a valid scene
         /// </summary>
-        /// <param name="m_name">The name of the scene to check</param>
+        /// <param name="sceneName">The name of the scene to check</param>
         /// <returns>True if the scene is valid, false otherwise</returns>
-        public static bool IsSceneValid(string m_name)
+        public static bool IsSceneValid(string sceneName)
         {
-            return Application.CanStreamedLevelBeLoaded(m_name);
+            return Application.CanStreamedLevelBeLoaded(sceneName);
         }
 
         /// <summary>
         /// Unloads a scene by its name
         /// </summary>
-        /// <param name="m_name">The name of the scene to unload</param>
+        /// <param name="sceneName">The name of the scene to unload</param>
         /// <returns>True if the scene was being unloaded, false otherwise</returns>
-        public static bool UnloadScene(string m_name)
+        public static bool UnloadScene(string sceneName)
         {
-            Scene scene = SceneManager.GetSceneByName(m_name);
+            Scene scene = SceneManager.GetSceneByName(sceneName);
             // GetSceneByName only finds scenes that are currently loaded. Any other name yields an
             // invalid Scene.
             if (scene.IsValid())
             {
                 // Unloading is asynchronous and the operation is discarded, so true means only
                 // that unloading started.
-                SceneManager.UnloadSceneAsync(m_name);
+                SceneManager.UnloadSceneAsync(sceneName);
                 return true;
             }
             else

@@ -6,22 +6,21 @@ namespace BELROREN{
         public static long GetLong(string key, long defaultValue = 0)
         {
             // PlayerPrefs has no long type, so the value is stored as text.
-            string timestampStr = PlayerPrefs.GetString(key, null);
-            long timestamp = defaultValue;
-            if (!string.IsNullOrEmpty(timestampStr))
+            string valueStr = PlayerPrefs.GetString(key, null);
+            long value = defaultValue;
+            if (!string.IsNullOrEmpty(valueStr))
             {
                 // On unparsable text TryParse writes 0, so defaultValue is returned only when the
                 // key is missing or empty.
-                long.TryParse(timestampStr, out timestamp);
+                long.TryParse(valueStr, out value);
             }
 
-            return timestamp;
+            return value;
         }
 
         public static void SetLong(string key, long value)
         {
-            string timestampStr = value.ToString();
-            PlayerPrefs.SetString(key, timestampStr);
+            PlayerPrefs.SetString(key, value.ToString());
         }
 
         public static void SetBool(string key, bool value)

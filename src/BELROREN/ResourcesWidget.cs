@@ -73,10 +73,9 @@ public class ResourcesWidget : MonoBehaviour {
 
     protected void Update()
     {
-        long myaxValue = m_value;
-        if (m_followValue != myaxValue)
+        if (m_followValue != m_value)
         {
-            long dif = myaxValue - m_followValue;
+            long dif = m_value - m_followValue;
             // Each frame covers a quarter of the gap, and integer division truncates, so small
             // gaps step by 1. 0 to 100 shows 25, 43, 57, 67, and so on. The speed depends on frame
             // rate.
