@@ -64,7 +64,7 @@ public class CarLaunchPoint : BaseBehaviour
         while (time < ENTRANCE_TIME)
         {
             time += Time.deltaTime;
-            m_car.transform.position = Vector3.Lerp(positionInitial, positionEnd, CarManager.Instance.carEntranceCurve.Evaluate(time / ENTRANCE_TIME)); ;
+            m_car.transform.position = Vector3.Lerp(positionInitial, positionEnd, CarManager.Instance.carEntranceCurve.Evaluate(time / ENTRANCE_TIME));
             yield return null;
         }
         m_car.transform.position = positionEnd;

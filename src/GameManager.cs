@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour
 
     public void ShowScoreAtPosition(Vector3 worldPosition, string text, bool good = true)
     {
-        ScoreEffect instance = Instantiate(m_scoreModel) as ScoreEffect;
+        ScoreEffect instance = Instantiate(m_scoreModel);
         instance.transform.position = worldPosition;
         instance.SetText(text, good);
     }

@@ -20,7 +20,7 @@ public class RankingWidget : MonoBehaviour {
         for(int i = 0; i< rankedPlayers.Count; i++)
         {
             RankedPlayer player = rankedPlayers[i];
-            RankingCell cell = Instantiate(m_cellModel, m_layout.transform) as RankingCell;
+            RankingCell cell = Instantiate(m_cellModel, m_layout.transform);
             cell.Init(player.Name, player.Points, i, player.IsLocalPlayer);
         }
     }

@@ -47,7 +47,7 @@ namespace BELROREN
 
         private void ConfigureText()
         {
-            int level = (XPManager.Instance.Level);
+            int level = XPManager.Instance.Level;
             float normalized = XPManager.Instance.CurrentXPNormalized;
 
             if (m_levelText != null)
