@@ -177,8 +177,6 @@ public class Car : BaseBehaviour
 	{
         this.m_rigidBody.velocity = transform.forward * m_initialSpeed;
         m_crashed = false;
-        Vector3 position = transform.position;
-		transform.position = position;
         m_beforeHaltRotation = transform.rotation;
     }
 
@@ -206,7 +204,7 @@ public class Car : BaseBehaviour
                     m_frameCOunt++;
                     if (m_frameCOunt == 5)
                     {
-                        frontCar = (CheckFrontCollision());
+                        frontCar = CheckFrontCollision();
                         m_frameCOunt = 0;
                     }
                 }

@@ -118,8 +118,7 @@ public class CarGenerator : MonoBehaviour
         m_maxWeight = 0;
         for (int i = 0; i < m_allowedCars.Length; i++)
         {
-            var carData = m_allowedCars[i];
-            m_maxWeight += carData.weight;
+            m_maxWeight += m_allowedCars[i].weight;
         }
     }
 
@@ -134,14 +133,13 @@ public class CarGenerator : MonoBehaviour
         {
             Car carPrefab = GetCarInternal();
             Transform generator = this.transform.parent;
-			Car carInteral = Object.Instantiate<Car>(carPrefab, generator);
-            m_lastLaneCar[lane] = carInteral;
-			carInteral.transform.position = location.position;
-			carInteral.transform.rotation = location.rotation;
-			Car component = carInteral.GetComponent<Car>();
+			Car newCar = Object.Instantiate<Car>(carPrefab, generator);
+            m_lastLaneCar[lane] = newCar;
+			newCar.transform.position = location.position;
+			newCar.transform.rotation = location.rotation;
 			// Both enum values give true, so every generated car gets m_hor = true.
-			component.SetSide(this.m_type == TYPE.LEFT || this.m_type == TYPE.RIGHT);
-            carInteral.name = carPrefab.name;
+			newCar.SetSide(this.m_type == TYPE.LEFT || this.m_type == TYPE.RIGHT);
+            newCar.name = carPrefab.name;
             GameEvents.SendCarGeneratedEvent();
         }
     }
@@ -163,8 +161,7 @@ public class CarGenerator : MonoBehaviour
         }
         // Fallback only when the weights add up to zero or the list is empty; an empty list throws
         // here.
-        var carDataDefault = m_allowedCars[0];
-        return carDataDefault.carObject;
+        return m_allowedCars[0].carObject;
     }
 
     public float GetDelay()

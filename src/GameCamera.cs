@@ -66,8 +66,6 @@ public class GameCamera : MonoBehaviour
         float timer = 0;
 
         var initialPos = this.transform.position;
-        var initialScale = this.transform.localScale;
-        var initialRottion = this.transform.rotation;
 
         while (timer < time)
         {

@@ -56,8 +56,7 @@ public class LevelBar : MonoBehaviour
         if(!m_animatign && m_gameRunning)
         {
             // Progress is always reset to 0 here; the score is not used.
-            float progress = 0;
-            m_progress.fillAmount = progress;
+            m_progress.fillAmount = 0;
         }
     }
 
