@@ -132,8 +132,7 @@ public class CarGenerator : MonoBehaviour
         if (car == null || Vector3.Distance(car.transform.position, location.position) > 8)
         {
             Car carPrefab = GetCarInternal();
-            Transform generator = this.transform.parent;
-			Car newCar = Object.Instantiate<Car>(carPrefab, generator);
+			Car newCar = Object.Instantiate<Car>(carPrefab, this.transform.parent);
             m_lastLaneCar[lane] = newCar;
 			newCar.transform.position = location.position;
 			newCar.transform.rotation = location.rotation;
